@@ -1,0 +1,33 @@
+using UnityEngine;
+using System.Collections;
+
+public class timer_activiate : MonoBehaviour
+{
+
+    public GameObject rating;
+    public float timer;
+    public bool based_on_timer;
+
+
+    // Use this for initialization
+    void Start()
+    {
+        StartCoroutine(delay(timer));
+    }
+
+
+    /// <summary>
+    /// Waits T scaled seconds; a missing "rated" key reads as 0, meaning not rated.
+    /// </summary>
+    IEnumerator delay(float T)
+    {
+        yield return new WaitForSeconds(T);
+        if (PlayerPrefs.GetInt("rated") != 1) {
+        }
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+    }
+}
