@@ -23,6 +23,7 @@ public class timer_activiate : MonoBehaviour
     {
         yield return new WaitForSeconds(T);
         if (PlayerPrefs.GetInt("rated") != 1) {
+            rating.SetActive(true);
         }
     }
 

@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class AICar : MonoBehaviour {
+	public GameObject detection_arrow;
+
+	void Start () {
+		detection_arrow.SetActive(false);
+	}
+
+	public void focus_on_target(bool F){
+		detection_arrow.SetActive(F);
+	}
+}
