@@ -9,17 +9,19 @@ public class car_trigger : MonoBehaviour {
 	// The player walking into the car's trigger chooses this car, and leaving it unchooses it.
 	void OnTriggerEnter(Collider other)
 	{
-		if (other.transform.name == "Player")
-		{
-			GameObject.Find("Game_Manager").GetComponent<Game_Manager>().Car_Chosen(gameObject, step_out, true, cam_distance, cam_height);
-		}
+		choose(other, true);
 	}
 
 	void OnTriggerExit(Collider other)
 	{
+		choose(other, false);
+	}
+
+	void choose(Collider other, bool state)
+	{
 		if (other.transform.name == "Player")
 		{
-			GameObject.Find("Game_Manager").GetComponent<Game_Manager>().Car_Chosen(gameObject, step_out, false, cam_distance, cam_height);
+			GameObject.Find("Game_Manager").GetComponent<Game_Manager>().Car_Chosen(gameObject, step_out, state, cam_distance, cam_height);
 		}
 	}
 }
