@@ -41,11 +41,11 @@ public class Game_Manager : MonoBehaviour {
 	private float height;
 	private float current_dis;
 	private float current_height;
-	private float CD;
-	private float CH;
-	private float RD;
-	private float CD_C;
-	private float CH_C;
+	private float cam_distance;
+	private float cam_height;
+	private float damping;
+	private float car_distance;
+	private float car_height;
 
 	void Update () {
 
@@ -66,24 +66,24 @@ public class Game_Manager : MonoBehaviour {
 				
 				// Example: cam_speed 5 and journeyLength 2 give fractionOfJourney 0.5 after 0.2 s;
 				// Lerp clamps anything past 1.
-				float incraeseCover = (Time.time - startTime) * cam_speed;
+				float distCovered = (Time.time - startTime) * cam_speed;
 		
-				float fractionOfJourney = incraeseCover / journeyLength;
-				float distCovered = Vector3.Distance (campivot.position, target_player.position);
+				float fractionOfJourney = distCovered / journeyLength;
+				float distToTarget = Vector3.Distance (campivot.position, target_player.position);
 				// A pivot more than 10 units from the target snaps to it instead of gliding, and
 				// keeps its old rotation.
-				if (distCovered > 10) {
+				if (distToTarget > 10) {
 						campivot.position = target_player.position;
 				} else {
 							campivot.position = Vector3.Lerp (starting_point, target_player.position, fractionOfJourney);
 							campivot.rotation = target_player.rotation;	
 					}
 
-		// Time.time is passed as t and Lerp clamps it to 1, so after the first second CD simply
-		// equals distance.
-		CD = Mathf.Lerp (current_dis, distance, Time.time);
-		CH = Mathf.Lerp (current_height, height, Time.time);
-		Cam.change_targets (campivot, CD, CH, RD);
+		// Time.time is passed as t and Lerp clamps it to 1, so after the first second
+		// cam_distance simply equals distance.
+		cam_distance = Mathf.Lerp (current_dis, distance, Time.time);
+		cam_height = Mathf.Lerp (current_height, height, Time.time);
+		Cam.change_targets (campivot, cam_distance, cam_height, damping);
 
 	}
 
@@ -102,7 +102,7 @@ public class Game_Manager : MonoBehaviour {
 			target_player= player.transform;
 			distance=2;
 			height=1;
-			RD= 1.5f;
+			damping= 1.5f;
 			Gun.aiming=false;
 			Target_toshootAt= player_model.transform;
 			alt_control.SetActive(true);
@@ -118,7 +118,7 @@ public class Game_Manager : MonoBehaviour {
 			target_player= player_aim_point.transform;
 			distance=1.5f;
 			height=.5f;
-			RD= 4f;
+			damping= 4f;
 			Gun.aiming=true;
 		}
 		if (mode == 3) {
@@ -131,9 +131,9 @@ public class Game_Manager : MonoBehaviour {
 
 
 			// These stay zero until Car_Chosen supplies the chosen car's distance and height.
-			distance=CD_C;
-			height=CH_C;
-			RD= 1.5f;
+			distance=car_distance;
+			height=car_height;
+			damping= 1.5f;
 			Gun.aiming=false;
 			Target_toshootAt= target_player;
 		}
@@ -181,8 +181,8 @@ public class Game_Manager : MonoBehaviour {
 		}
 
 	public void Car_Chosen(GameObject car,GameObject pivot, bool state, float dist, float high){
-		CD_C = dist;
-		CH_C = high;
+		car_distance = dist;
+		car_height = high;
 		stepOut = pivot;
 		active_car = state;
 		player_car = car;
