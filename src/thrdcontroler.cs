@@ -19,7 +19,7 @@ public class thrdcontroler : MonoBehaviour
     public Shooting shoot;
     private bool action_btn_active;
     public GameObject current_target;
-    private Transform temp_marco_target;
+    private Transform marked_target;
 
     // Use this for initialization
     void Start()
@@ -65,14 +65,14 @@ public class thrdcontroler : MonoBehaviour
 
                 // Releasing aim removes the highlight from the last target and clears
                 // current_target so a later shot has none to pass on.
-                if (temp_marco_target) {
-                    if (temp_marco_target.transform.tag == "enemy") {
+                if (marked_target) {
+                    if (marked_target.transform.tag == "enemy") {
                         current_target = null;
-                        temp_marco_target.GetComponent<AiCriminal>().focus_on_target(false);
+                        marked_target.GetComponent<AiCriminal>().focus_on_target(false);
                     }
-                    else if (temp_marco_target.transform.tag == "enemy_car") {
+                    else if (marked_target.transform.tag == "enemy_car") {
                         current_target = null;
-                        temp_marco_target.GetComponent<AICar>().focus_on_target(false);
+                        marked_target.GetComponent<AICar>().focus_on_target(false);
                     }
                 }
             }
@@ -105,41 +105,38 @@ public class thrdcontroler : MonoBehaviour
                 }
 
                 RaycastHit hit;
-                Vector3 fwd = transform.position;
                 // A sphere of radius 1 swept from the player's position along its facing, up to 21
                 // units; only the first hit is checked.
-                if (Physics.SphereCast(fwd, 1, transform.forward, out hit, 21))
+                if (Physics.SphereCast(transform.position, 1, transform.forward, out hit, 21))
                 {
-                    float distance = hit.distance;
-
                     // A hit with any other tag leaves the previous target and its highlight as
                     // they were.
                     if (hit.transform.tag == "enemy")
                     {
                         // Kept so the highlight can be switched off when the cast misses or aim is
                         // released.
-                        temp_marco_target = hit.transform;
+                        marked_target = hit.transform;
                         current_target = hit.transform.gameObject;
                         current_target.GetComponent<AiCriminal>().focus_on_target(true);
                     }
                     else if (hit.transform.tag == "enemy_car")
                     {
-                        temp_marco_target = hit.transform;
+                        marked_target = hit.transform;
                         current_target = hit.transform.gameObject;
                         current_target.GetComponent<AICar>().focus_on_target(true);
                     }
 
                 }
                 else {
-                    if (temp_marco_target) {
-                        if (temp_marco_target.transform.tag == "enemy")
+                    if (marked_target) {
+                        if (marked_target.transform.tag == "enemy")
                         {
-                            temp_marco_target.GetComponent<AiCriminal>().focus_on_target(false);
+                            marked_target.GetComponent<AiCriminal>().focus_on_target(false);
                             current_target = null;
                         }
-                        else if (temp_marco_target.transform.tag == "enemy_car")
+                        else if (marked_target.transform.tag == "enemy_car")
                         {
-                            temp_marco_target.GetComponent<AICar>().focus_on_target(false);
+                            marked_target.GetComponent<AICar>().focus_on_target(false);
                             current_target = null;
                         }
                     }
