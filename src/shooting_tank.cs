@@ -9,7 +9,7 @@ public class shooting_tank : MonoBehaviour {
 	/// <summary>
 	/// Seconds since the last shot, counted only while the shoot control is active.
 	/// </summary>
-	private float speed;
+	private float time_since_shot;
 
 	void Start () {
 		GM = GameObject.Find("Game_Manager").GetComponent<Game_Manager>();
@@ -19,10 +19,10 @@ public class shooting_tank : MonoBehaviour {
 
 	void Update () {
 		if (shoot_btn.isActiveAndEnabled) {
-			speed += Time.deltaTime;
+			time_since_shot += Time.deltaTime;
 			// Fires while input is 1 and more than 2 seconds have passed.
-			if (shoot_btn.input == 1 && speed > 2) {
-				speed = 0;
+			if (shoot_btn.input == 1 && time_since_shot > 2) {
+				time_since_shot = 0;
 				Shoot ();
 			}
 		}
