@@ -25,7 +25,7 @@ public class Player_car_spawner : MonoBehaviour {
 		for (int i=1;i<=5;i++){
 		// Find returns one object per name, so each call removes at most one clone of each
 		// Police_Car1 to Police_Car5.
-		if(GameObject.Find("Police_Car"+i +"(Clone)")){GameObject removed_car = GameObject.Find("Police_Car"+i +"(Clone)");Destroy (removed_car);}}
+		if(GameObject.Find("Police_Car"+i +"(Clone)")){Destroy (GameObject.Find("Police_Car"+i +"(Clone)"));}}
 		temp_car = new GameObject ();
 		if (!override_rules) {
 			// With override_rules set, the inspector value is used instead of the saved car.
