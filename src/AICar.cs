@@ -7,7 +7,7 @@ public class AICar : MonoBehaviour {
 		detection_arrow.SetActive(false);
 	}
 
-	public void focus_on_target(bool F){
-		detection_arrow.SetActive(F);
+	public void focus_on_target(bool focus){
+		detection_arrow.SetActive(focus);
 	}
 }

@@ -92,9 +92,9 @@ public class AiCriminal : MonoBehaviour
 		in_cover = false;
 	
 	}
-	public void focus_on_target(bool F){
+	public void focus_on_target(bool focus){
 
-		if(F==true){
+		if(focus==true){
 		
 			detection_arrow.SetActive(true);
 		}else{

@@ -17,11 +17,11 @@ public class timer_activiate : MonoBehaviour
 
 
     /// <summary>
-    /// Waits T scaled seconds; a missing "rated" key reads as 0, meaning not rated.
+    /// Waits the given scaled seconds; a missing "rated" key reads as 0, meaning not rated.
     /// </summary>
-    IEnumerator delay(float T)
+    IEnumerator delay(float seconds)
     {
-        yield return new WaitForSeconds(T);
+        yield return new WaitForSeconds(seconds);
         if (PlayerPrefs.GetInt("rated") != 1) {
             rating.SetActive(true);
         }
