@@ -1,4 +1,4 @@
-// The jobs, played on the example's scene with the example's own commands, then the rules they rest on.
+// What the game does, played on the example's scene with the example's own commands, then the rules they rest on.
 using UnityEngine;
 using Xunit;
 
