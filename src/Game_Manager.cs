@@ -161,9 +161,7 @@ public class Game_Manager : MonoBehaviour {
 
 	// Get out Car
 	public void getOutCar(){
-		// Leaving a car lands in aiming mode 2, so alt_btn_out does nothing until mode 1 is set
-		// again.
-		change_mode(2);
+		change_mode(1);
 		
 		alt_control.SetActive(true);
 		player_control.can_control = true;

@@ -26,7 +26,8 @@ public class Player_car_spawner : MonoBehaviour {
 		// Find returns one object per name, so each call removes at most one clone of each
 		// Police_Car1 to Police_Car5.
 		if(GameObject.Find("Police_Car"+i +"(Clone)")){Destroy (GameObject.Find("Police_Car"+i +"(Clone)"));}}
-		temp_car = new GameObject ();
+		GameObject no_car = new GameObject ();
+		temp_car = no_car;
 		if (!override_rules) {
 			// With override_rules set, the inspector value is used instead of the saved car.
 			player_car=saves.current_car;
@@ -41,6 +42,7 @@ public class Player_car_spawner : MonoBehaviour {
 			PlayerPrefs.SetInt ("Carspawned", 1);
 			Instantiate(temp_car, transform.position, transform.rotation);
 				}		
+		Destroy (no_car);
 	}
 	// Update is called once per frame
 	void Update () {

@@ -52,7 +52,7 @@ public class thrdcontroler : MonoBehaviour
                         Ani_c.start_animation("run");
                     }
                 }
-                else if (forward_btn.input == 0 && backwards_btn.input == 1) {
+                else if (forward_btn.input == 0 && backwards_btn.input > 0) {
                     // The -1 turns forward into backward motion at bck_speed.
                     transform.Translate(Vector3.forward * Time.deltaTime * backwards_btn.input * -1 * bck_speed);
                     if (Ani_c.current_ani != "walk") {
@@ -109,6 +109,18 @@ public class thrdcontroler : MonoBehaviour
                 // units; only the first hit is checked.
                 if (Physics.SphereCast(transform.position, 1, transform.forward, out hit, 21))
                 {
+                    // Moving to another enemy or enemy car switches the old one's highlight off.
+                    if (marked_target && marked_target != hit.transform && (hit.transform.tag == "enemy" || hit.transform.tag == "enemy_car"))
+                    {
+                        if (marked_target.transform.tag == "enemy")
+                        {
+                            marked_target.GetComponent<AiCriminal>().focus_on_target(false);
+                        }
+                        else if (marked_target.transform.tag == "enemy_car")
+                        {
+                            marked_target.GetComponent<AICar>().focus_on_target(false);
+                        }
+                    }
                     // A hit with any other tag leaves the previous target and its highlight as
                     // they were.
                     if (hit.transform.tag == "enemy")

@@ -66,6 +66,8 @@ public class Game_tests
 		run("press aim 1", "frames 1");
 		Assert.Equal(2, manager.control_mode);
 		Assert.True(arrow.activeSelf);
+		run("move enemy_car 0 0 8", "frames 1", "move enemy_car 15 0 0");
+		Assert.False(arrow.activeSelf);
 		run("press aim 0", "frames 1");
 		Assert.False(arrow.activeSelf);
 		Assert.False(get<thrdcontroler>("Player").current_target);
@@ -134,7 +136,8 @@ public class Game_tests
 		Assert.Equal(3, manager.control_mode);
 		Assert.True(car.GetComponent<RCCCarControllerV2>().canControl);
 		Assert.False(player.activeSelf);
-		run("call Game_Manager alt_btn_out", "frames 1");
+		run("press aim 1", "call Game_Manager alt_btn_out", "frames 1");
+		Assert.Equal(player.transform, manager.Target_toshootAt);
 		Assert.True(player.activeSelf);
 		Assert.False(car.GetComponent<RCCCarControllerV2>().canControl);
 		Assert.Equal(2.5f, player.transform.position.x, 3);
